@@ -1,0 +1,32 @@
+using TMPro;
+using UnityEngine;
+
+namespace Game3
+{
+    public class TextManager : global::TextManager
+    {
+        public TextMeshProUGUI BackToJobMenu;
+        public TextMeshProUGUI TheWayToThisProfession;
+        private void Awake()
+        {
+            if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
+            {
+                ChooseEnglish();
+            }
+
+            if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
+            {
+                ChooseGerman();
+            }
+            UpdateLocalText();
+        }
+
+
+        private void UpdateLocalText()
+        {
+
+            BackToJobMenu.text = Language.BackToJobMenu;
+            TheWayToThisProfession.text = Language.TheWayToThisProfession;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using TMPro;
+using UnityEngine;
+
+[RequireComponent(typeof(TextMeshProUGUI))]
+public class VehicleTitleText : MonoBehaviour
+{
+    #region Private Fields
+
+    private TextMeshProUGUI myText;
+
+    #endregion Private Fields
+
+    #region Public Fields
+
+    public Constants.VehicleType MyType;
+
+    #endregion Public Fields
+
+    #region Private Methods
+
+    /// <summary>
+    /// Subscribes, then sets the title once, so it shows the current language before any switch.
+    /// </summary>
+    private void Start()
+    {
+        myText = GetComponent<TextMeshProUGUI>();
+
+        GameEventManager.StartListening("LanguageUpdated", LanguageUpdated);
+        LanguageUpdated();
+    }
+
+    #endregion Private Methods
+
+    #region Public Methods
+
+    public void LanguageUpdated()
+    {
+        // A MyType other than Rail, Road or Waterway leaves the title unchanged.
+        switch (MyType)
+        {
+            case Constants.VehicleType.Rail:
+                myText.text = TextManager.Instance.Language.Rail;
+                break;
+
+            case Constants.VehicleType.Road:
+                myText.text = TextManager.Instance.Language.Road;
+                break;
+
+            case Constants.VehicleType.Waterway:
+                myText.text = TextManager.Instance.Language.Waterway;
+                break;
+        }
+    }
+
+    #endregion Public Methods
+}
