@@ -27,6 +27,14 @@ public class AnalyticsManager : AManager<AnalyticsManager>
 
     public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
     {
+        if (eventCategory == "User Data")
+        {
+            PlayFab.PlayFabClientAPI.UpdateUserData(new PlayFab.ClientModels.UpdateUserDataRequest() { Data = new Dictionary<string, string>() { { eventAction, eventLabel } } }, PlayerDataSaved, OnPlayFabError);
+        }
+        else
+        {
+            PlayFab.PlayFabClientAPI.UpdatePlayerStatistics(new PlayFab.ClientModels.UpdatePlayerStatisticsRequest() { Statistics = new List<StatisticUpdate>() { new StatisticUpdate() { StatisticName = eventLabel.Replace(" ", "_"), Value = (int)value } } }, StatsUpdated, OnPlayFabError);
+        }
     }
 
     public void InvokeRepeatingRecordStats()

@@ -1,0 +1,9 @@
+// Build scene 3: Game 3.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void Game3Scene()
+    {
+    }
+}
