@@ -53,6 +53,11 @@ namespace UnityEngine
         }
     }
 
+    internal interface IBox
+    {
+        void Bounds(out Vector3 min, out Vector3 max);
+    }
+
     public class Collider : Component
     {
         public bool enabled = true;
@@ -60,12 +65,12 @@ namespace UnityEngine
     }
 
     /// <summary>An axis-aligned box: the rotation of its object is not applied.</summary>
-    public class BoxCollider : Collider
+    public class BoxCollider : Collider, IBox
     {
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
-        internal void Bounds(out Vector3 min, out Vector3 max)
+        void IBox.Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 c = transform.TransformPoint(center);
             Vector3 s = Vector3.Scale(transform.lossyScale, size) / 2;
@@ -79,12 +84,12 @@ namespace UnityEngine
     {
     }
 
-    public class BoxCollider2D : Collider2D
+    public class BoxCollider2D : Collider2D, IBox
     {
         public Vector2 offset;
         public Vector2 size = new Vector2(1, 1);
 
-        internal void Bounds(out Vector3 min, out Vector3 max)
+        void IBox.Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 c = transform.TransformPoint(offset);
             Vector3 s = Vector3.Scale(transform.lossyScale, size) / 2;
@@ -112,7 +117,7 @@ namespace UnityEngine
             {
                 if ((layerMask & (1 << box.gameObject.layer)) == 0) continue;
                 Vector3 min, max;
-                box.Bounds(out min, out max);
+                ((IBox)box).Bounds(out min, out max);
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 for (int i = 0; i < 3; i++)
                 {
@@ -162,30 +167,8 @@ namespace UnityEngine
         internal static void Triggers(ref HashSet<(Component, Component)> touching)
         {
             HashSet<(Component, Component)> now = new HashSet<(Component, Component)>();
-            List<BoxCollider> boxes = Colliders<BoxCollider>();
-            List<BoxCollider2D> boxes2D = Colliders<BoxCollider2D>();
-            for (int i = 0; i < boxes.Count; i++)
-            {
-                for (int j = i + 1; j < boxes.Count; j++)
-                {
-                    if (boxes[i].gameObject == boxes[j].gameObject) continue;
-                    Vector3 minA, maxA, minB, maxB;
-                    boxes[i].Bounds(out minA, out maxA);
-                    boxes[j].Bounds(out minB, out maxB);
-                    if (Overlap(minA, maxA, minB, maxB)) now.Add((boxes[i], boxes[j]));
-                }
-            }
-            for (int i = 0; i < boxes2D.Count; i++)
-            {
-                for (int j = i + 1; j < boxes2D.Count; j++)
-                {
-                    if (boxes2D[i].gameObject == boxes2D[j].gameObject) continue;
-                    Vector3 minA, maxA, minB, maxB;
-                    boxes2D[i].Bounds(out minA, out maxA);
-                    boxes2D[j].Bounds(out minB, out maxB);
-                    if (Overlap(minA, maxA, minB, maxB)) now.Add((boxes2D[i], boxes2D[j]));
-                }
-            }
+            AddPairs(Colliders<BoxCollider>(), now);
+            AddPairs(Colliders<BoxCollider2D>(), now);
             foreach ((Component a, Component b) in now)
             {
                 string suffix = a is Collider2D ? "2D" : "";
@@ -197,6 +180,21 @@ namespace UnityEngine
                 if (!now.Contains((a, b)) && !a.destroyed && !b.destroyed) Message(a, b, "OnTriggerExit" + (a is Collider2D ? "2D" : ""));
             }
             touching = now;
+        }
+
+        private static void AddPairs<T>(List<T> boxes, HashSet<(Component, Component)> now) where T : Component, IBox
+        {
+            for (int i = 0; i < boxes.Count; i++)
+            {
+                for (int j = i + 1; j < boxes.Count; j++)
+                {
+                    if (boxes[i].gameObject == boxes[j].gameObject) continue;
+                    Vector3 minA, maxA, minB, maxB;
+                    boxes[i].Bounds(out minA, out maxA);
+                    boxes[j].Bounds(out minB, out maxB);
+                    if (Overlap(minA, maxA, minB, maxB)) now.Add((boxes[i], boxes[j]));
+                }
+            }
         }
 
         private static void Message(Component a, Component b, string message)
