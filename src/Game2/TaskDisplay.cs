@@ -88,8 +88,8 @@ namespace Game2
             Hide();
         }
 
-        // Start is called before the first frame update
-        void Start()
+        // Awake is called when the display is made, also under the collapsed task list
+        void Awake()
         {
             GameEventManager.StartListening("ResetChain", ResetChain);
         }

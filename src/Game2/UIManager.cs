@@ -268,7 +268,7 @@ namespace Game2
         {
             GameOverTime.text = Utilities.DisplayTime(time);
             GameOverPoints.text = points.ToString();
-            GameOverText.text = TextManager.Instance.Language.Game1_GameOverText;
+            GameOverText.text = TextManager.Instance.Language.Game2_GameOverText;
             GameOverBonus.text = TextManager.Instance.Language.Game2_OverBonus + ": <b>+" + bonus + "</b>";
             DifficultyPoints.text = TextManager.Instance.Language.DifficultyPoints + ": <b>+" + diffP + "</b>";
             WrongPlaced.text = TextManager.Instance.Language.WrongPlaced + ": <b>-" + wrong + "</b>";
