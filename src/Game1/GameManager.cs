@@ -80,7 +80,7 @@ namespace Game1
             AManager<GlobalControl>.Instance.UpdatePoints(Constants.GameType.Game1, CalculateBonus());
             AManager<GlobalControl>.Instance.Game1.GameFinished = true;
             AManager<AnalyticsManager>.Instance.RecordStats();
-            AManager<UIManager>.Instance.ShowGameOver(AManager<GlobalControl>.Instance.Game1.TimePlayed, CurrentPoints, CalculateBonus(), _wrongContainers * AManager<GlobalControl>.Instance.Game1.PointsWrong, _possibleContainers * AManager<GlobalControl>.Instance.Game1.PointsPossible, _correctContainers * AManager<GlobalControl>.Instance.Game1.PointsCorrect);
+            AManager<UIManager>.Instance.ShowGameOver(AManager<GlobalControl>.Instance.Game1.TimePlayed, AManager<GlobalControl>.Instance.Game1.Points, CalculateBonus(), _wrongContainers * AManager<GlobalControl>.Instance.Game1.PointsWrong, _possibleContainers * AManager<GlobalControl>.Instance.Game1.PointsPossible, _correctContainers * AManager<GlobalControl>.Instance.Game1.PointsCorrect);
         }
 
         public void RestartApp()
