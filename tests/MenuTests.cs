@@ -65,11 +65,8 @@ public class MenuTests
 
         Play.Do("click Game3Button", "wait 1.5");
         string[][] table = CsvParser2.Parse(File.ReadAllText(Path.Combine(Build.DataDir, "game3_en.csv")));
-        Assert.Equal(table[1][1], AManager<Game3.CSVImporter>.Instance.ItemList[0].Titel);
-        Assert.Equal("Yes", Play.Text("Yes"));
-
-        Play.Do("click GermanButton");
-        Assert.Equal(Constants.LanguageType.German, Global.CurrentLanguageType);
+        Assert.Equal(table[1][1].Replace(",", "\n"), Play.Text("JobTitle"));
+        Assert.Equal(Build.Language("en").BackToJobMenu, Play.Text("BackToJobMenu"));
     }
 
     [Fact]

@@ -113,6 +113,7 @@ namespace Game3
 
         public void ShowGameOver(float time, int points, int bonus, int jobsPlayed, int correct, int wrong)
         {
+            GameOverText.text = AManager<global::TextManager>.Instance.Language.Game3_GameOverText;
             GameOverTime.text = Utilities.DisplayTime(time);
             GameOverPoints.text = points.ToString();
             TimeBonus.text = AManager<global::TextManager>.Instance.Language.Game3_TimeBonusText + ": " + "<b>"+"+" + bonus+"</b>";
