@@ -20,9 +20,7 @@ public static partial class Scenes
         Build.Obj("Background", null, new Vector3(0, 0, 5)).AddComponent<ScrollTexture>();
 
         MainMenu menu = Build.Obj("MainMenu", null, Vector3.zero).AddComponent<MainMenu>();
-        TextManagerMainMenu texts = Build.Obj("TextManager", null, Vector3.zero).AddComponent<TextManagerMainMenu>();
-        texts.English = Build.Language("en");
-        texts.German = Build.Language("de");
+        TextManagerMainMenu texts = Build.Texts<TextManagerMainMenu>();
 
         menu.TitleText = Build.Panel("TitleText", canvas, true);
         texts.SubTitle = Build.Text("SubTitle", menu.TitleText.transform);

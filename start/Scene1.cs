@@ -14,12 +14,8 @@ public static partial class Scenes
         camera.transform.localRotation = Quaternion.Euler(55, 0, 0);
         camera.GetComponent<Camera>().orthographicSize = 1.5f;
 
-        CSVImporter importer = Build.Obj("CSVImporter", null, Vector3.zero).AddComponent<CSVImporter>();
-        importer.EnglishTexts = Build.Table("game1_en.csv");
-        importer.GermanTexts = Build.Table("game1_de.csv");
-        Game1.TextManager texts = Build.Obj("TextManager", null, Vector3.zero).AddComponent<Game1.TextManager>();
-        texts.English = Build.Language("en");
-        texts.German = Build.Language("de");
+        Build.Importer<CSVImporter>("game1");
+        Game1.TextManager texts = Build.Texts<Game1.TextManager>();
 
         // The image target holds the play area: container places, ground, crane, vehicles, water.
         GameObject target = Build.Obj("Game1_Target", null, Vector3.zero, typeof(Vuforia.TrackableBehaviour), typeof(Vuforia.DefaultTrackableEventHandlerGame1));
@@ -116,13 +112,8 @@ public static partial class Scenes
         ui.PreviousButton = Build.Button("PreviousIntroPanel", intro, ui.PreviousIntroPanel).gameObject;
         Build.Add<SkipButton>("SkipButton", Build.Button("StartGame", intro, ui.StartGame).transform);
 
-        Transform prompt = Game1Panel(ui, "MenuPrompt", canvas, false);
-        Build.Add<DoYouWantToGoBackText>("DoYouWantToGoBackText", prompt);
-        Build.Add<YesButton>("YesButton", Build.Button("Yes", prompt, ui.MainMenu).transform);
-        Build.Add<NoButton>("NoButton", Build.Button("No", prompt, ui.CloseMenuPrompt).transform);
-        Transform over = Game1Panel(ui, "GameOverPrompt", canvas, false, "GameOverText", "GameOverPoints", "GameOverBonus", "GameOverTime", "WrongContainers", "PossibleContainers", "CorrectContainers");
-        Build.Add<BackToMenuButton>("BackToMenuButton", Build.Button("MainMenu", over, ui.MainMenu).transform);
-        Build.Add<NextGameButton>("NextGameButton", Build.Button("NextGame", over, ui.NextGame).transform);
+        ui.MenuPrompt = Build.MenuPrompt(canvas, ui.MainMenu, ui.CloseMenuPrompt);
+        Build.GameOver(ui, canvas, ui.MainMenu, "NextGame", ui.NextGame, "GameOverText", "GameOverPoints", "GameOverBonus", "GameOverTime", "WrongContainers", "PossibleContainers", "CorrectContainers");
 
         // The container prefab: its models are named after some of the table's titles.
         GameObject prefab = Build.Obj("ItemPrefab", null, Vector3.zero, typeof(ItemType), typeof(ItemMovement), typeof(BoxCollider));

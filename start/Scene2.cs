@@ -15,12 +15,8 @@ public static partial class Scenes
         arCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
         Transform canvas = Build.Add<Canvas>("Canvas", null).transform;
 
-        Game2.CSVImporter csv = Build.Obj("CSVImporter", null, Vector3.zero).AddComponent<Game2.CSVImporter>();
-        csv.EnglishTexts = Build.Table("game2_en.csv");
-        csv.GermanTexts = Build.Table("game2_de.csv");
-        Game2.TextManager texts = Build.Obj("TextManager", null, Vector3.zero).AddComponent<Game2.TextManager>();
-        texts.English = Build.Language("en");
-        texts.German = Build.Language("de");
+        Build.Importer<Game2.CSVImporter>("game2");
+        Game2.TextManager texts = Build.Texts<Game2.TextManager>();
         GameManager game = Build.Obj("GameManager", null, Vector3.zero).AddComponent<GameManager>();
         game.Materials = new[] { new Material { name = "White" }, new Material { name = "Green" }, new Material { name = "Yellow" }, new Material { name = "Red" } };
         Build.Obj("ActionTracking", null, Vector3.zero).AddComponent<ActionTracking>().cardlayer = LayerMask.GetMask("Card");
@@ -71,21 +67,10 @@ public static partial class Scenes
 
         // Back to the menu, asked first.
         Build.Add<BackToMenuButton>("BackToMenuButton", Build.Button("ShowMenuPrompt", canvas, ui.ShowMenuPrompt).transform);
-        ui.MenuPrompt = Build.Panel("MenuPrompt", canvas, false);
-        Transform prompt = ui.MenuPrompt.transform;
-        Build.Add<DoYouWantToGoBackText>("DoYouWantToGoBackText", prompt);
-        Build.Add<YesButton>("YesButton", Build.Button("Yes", prompt, ui.MainMenu).transform);
-        Build.Add<NoButton>("NoButton", Build.Button("No", prompt, ui.CloseMenuPrompt).transform);
+        ui.MenuPrompt = Build.MenuPrompt(canvas, ui.MainMenu, ui.CloseMenuPrompt);
 
         // The summary at the end.
-        ui.GameOverPrompt = Build.Panel("GameOverPrompt", canvas, false);
-        Transform over = ui.GameOverPrompt.transform;
-        foreach (string field in new[] { "GameOverText", "GameOverPoints", "GameOverTime", "CorrectPlaced", "WrongPlaced", "DifficultyPoints", "GameOverBonus" })
-        {
-            Build.Set(ui, field, Build.Text(field, over));
-        }
-        Build.Add<BackToMenuButton>("BackToMenuButton", Build.Button("MainMenu", over, ui.MainMenu).transform);
-        Build.Add<NextGameButton>("NextGameButton", Build.Button("NextLevel", over, ui.NextLevel).transform);
+        Build.GameOver(ui, canvas, ui.MainMenu, "NextLevel", ui.NextLevel, "GameOverText", "GameOverPoints", "GameOverTime", "CorrectPlaced", "WrongPlaced", "DifficultyPoints", "GameOverBonus");
 
         // The points that fly in for each placed card; UIManager hides the original.
         ResultAnimation result = Build.Add<ResultAnimation>("ResultObject", canvas);

@@ -11,12 +11,8 @@ public static partial class Scenes
         Build.Obj("EventSystem", null, Vector3.zero, typeof(EventSystem));
         Transform canvas = Build.Add<Canvas>("Canvas", null).transform;
 
-        CSVImporter csv = Build.Obj("CSVImporter", null, Vector3.zero).AddComponent<CSVImporter>();
-        csv.EnglishTexts = Build.Table("game3_en.csv");
-        csv.GermanTexts = Build.Table("game3_de.csv");
-        Game3.TextManager texts = Build.Obj("TextManager", null, Vector3.zero).AddComponent<Game3.TextManager>();
-        texts.English = Build.Language("en");
-        texts.German = Build.Language("de");
+        CSVImporter csv = Build.Importer<CSVImporter>("game3");
+        Game3.TextManager texts = Build.Texts<Game3.TextManager>();
         Build.Obj("GameManager", null, Vector3.zero).AddComponent<GameManager>();
         UIManager ui = Build.Obj("UIManager", null, Vector3.zero).AddComponent<UIManager>();
         ChatManager chat = Build.Obj("ChatManager", null, Vector3.zero).AddComponent<ChatManager>();
@@ -59,20 +55,9 @@ public static partial class Scenes
         ui.JobMenuButton = Build.Button("ShowJobScreen", ui.AusbildungDisplay.transform, ui.ShowJobScreen);
         texts.BackToJobMenu = Build.Text("BackToJobMenu", ui.JobMenuButton.transform);
 
-        ui.MenuPrompt = Build.Panel("MenuPrompt", canvas, false);
-        Build.Add<DoYouWantToGoBackText>("DoYouWantToGoBackText", ui.MenuPrompt.transform);
-        ui.MenuYes = Build.Button("Yes", ui.MenuPrompt.transform, ui.MainMenu);
-        Build.Add<YesButton>("YesButton", ui.MenuYes.transform);
-        Build.Add<NoButton>("NoButton", Build.Button("No", ui.MenuPrompt.transform, ui.CloseMenuPrompt).transform);
-
-        ui.GameOverPrompt = Build.Panel("GameOverPrompt", canvas, false);
-        Transform over = ui.GameOverPrompt.transform;
-        foreach (string field in new[] { "GameOverText", "GameOverTime", "GameOverPoints", "TimeBonus", "JobsPlayed", "CorrectPlaced", "WrongPlaced" })
-        {
-            Build.Set(ui, field, Build.Text(field, over));
-        }
-        Build.Add<BackToMenuButton>("BackToMenuButton", Build.Button("MainMenu", over, ui.MainMenu).transform);
-        Build.Add<NextGameButton>("NextGameButton", Build.Button("NextGame", over, ui.NextGame).transform);
+        ui.MenuPrompt = Build.MenuPrompt(canvas, ui.MainMenu, ui.CloseMenuPrompt);
+        ui.MenuYes = ui.MenuPrompt.transform.GetComponentInChildren<Button>(true);
+        Build.GameOver(ui, canvas, ui.MainMenu, "NextGame", ui.NextGame, "GameOverText", "GameOverTime", "GameOverPoints", "TimeBonus", "JobsPlayed", "CorrectPlaced", "WrongPlaced");
 
         // Prefabs: a job button, a bubble to drag, a chat line and an emoji; Fill gives them their parts.
         ui.JobPrefab = Build.UI("JobPrefab", null);
