@@ -27,13 +27,25 @@ public class AnalyticsManager : AManager<AnalyticsManager>
 
     public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
     {
+        // Team data goes to the player's data under the action's name; numbers go to the
+        // statistic named after the label, e.g. "Total Points" becomes "Total_Points".
         if (eventCategory == "User Data")
         {
-            PlayFab.PlayFabClientAPI.UpdateUserData(new PlayFab.ClientModels.UpdateUserDataRequest() { Data = new Dictionary<string, string>() { { eventAction, eventLabel } } }, PlayerDataSaved, OnPlayFabError);
+            PlayFab.ClientModels.UpdateUserDataRequest request = new PlayFab.ClientModels.UpdateUserDataRequest()
+            {
+                Data = new Dictionary<string, string>() { { eventAction, eventLabel } }
+            };
+
+            PlayFab.PlayFabClientAPI.UpdateUserData(request, PlayerDataSaved, OnPlayFabError);
         }
         else
         {
-            PlayFab.PlayFabClientAPI.UpdatePlayerStatistics(new PlayFab.ClientModels.UpdatePlayerStatisticsRequest() { Statistics = new List<StatisticUpdate>() { new StatisticUpdate() { StatisticName = eventLabel.Replace(" ", "_"), Value = (int)value } } }, StatsUpdated, OnPlayFabError);
+            PlayFab.ClientModels.UpdatePlayerStatisticsRequest request = new PlayFab.ClientModels.UpdatePlayerStatisticsRequest()
+            {
+                Statistics = new List<StatisticUpdate>() { new StatisticUpdate() { StatisticName = eventLabel.Replace(" ", "_"), Value = (int)value } }
+            };
+
+            PlayFab.PlayFabClientAPI.UpdatePlayerStatistics(request, StatsUpdated, OnPlayFabError);
         }
     }
 

@@ -228,11 +228,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(Component c, string message, int args)
-        {
-            return Find(c.GetType(), message, args) != null;
-        }
-
         internal static object Send(MonoBehaviour mb, string message, params object[] args)
         {
             MethodInfo m = Find(mb.GetType(), message, args.Length);

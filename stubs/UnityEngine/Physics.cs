@@ -61,7 +61,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     /// <summary>An axis-aligned box: the rotation of its object is not applied.</summary>
