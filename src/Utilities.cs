@@ -3,10 +3,11 @@ using UnityEngine;
 public static class Utilities
 {
     /// <summary>
-    /// Shows seconds as minutes:seconds, e.g. 125 gives "02:05".
+    /// Shows seconds as minutes:seconds, e.g. 125 gives "02:05"; no time left shows "00:00".
     /// </summary>
     public static string DisplayTime(float seconds)
     {
+        if (seconds < 0) seconds = 0;
         int minutes = Mathf.FloorToInt(seconds / 60);
         int rest = Mathf.FloorToInt(seconds - minutes * 60);
 

@@ -255,6 +255,7 @@ public class Game2Tests
         Assert.False(Game.HasStarted);
         Assert.Equal("Schwierigkeitsbonus: <b>+300</b>", Play.Text("DifficultyPoints"));
         Assert.Equal("Zeitbonus: <b>+0</b>", Play.Text("GameOverBonus"));
+        Assert.Equal("00:00", Play.Text("GameOverTime"));
         Assert.Equal(300, Global.Game2.Points);
         Assert.True(Global.Game2.GameFinished);
     }
