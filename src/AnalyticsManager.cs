@@ -196,12 +196,12 @@ public class AnalyticsManager : AManager<AnalyticsManager>
     }
 
     /// <summary>
-    /// Every failure starts a new login attempt, so attempts repeat until one succeeds.
+    /// Every failure starts a new login attempt 10 seconds later, so attempts repeat until one succeeds.
     /// </summary>
     void OnLoginFailure(PlayFabError error)
     {
         print("Login Error " + error.GenerateErrorReport());
-        SetPlayer();
+        Invoke("SetPlayer", 10);
     }
 
     void OnUserTitleDisplayNameRequest(UpdateUserTitleDisplayNameResult result)

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using Game1;
 using PlayFab;
 using UnityEngine;
@@ -72,6 +73,16 @@ public class Game1Tests
         ItemType tapped = items[1];
         Assert.Equal(new[] { tapped.Name, tapped.StartPort, tapped.TargetPort, tapped.Weight, tapped.Distance, tapped.InfoShort, tapped.InfoLong },
             Texts("TitleText", "StartPortText", "TargetPortText", "WeightText", "DistanceText", "InfoShortText", "InfoAvatarText"));
+
+        // A table of two rows still fills every place; the rows repeat.
+        Play.Start();
+        Play.Do("click Game1Button");
+        while (Object.FindObjectOfType<CSVImporter>() == null) Engine.Step();
+        CSVImporter importer = Object.FindObjectOfType<CSVImporter>();
+        importer.GermanTexts = new TextAsset(string.Join("\n", importer.GermanTexts.text.Split('\n').Take(3)));
+        Assert.True(Task.Run(() => Play.Do("wait 2")).Wait(10000), "the containers never finish loading");
+        Assert.Equal(Game1Data.ContainerLimit, Items().Length);
+        Assert.All(Items(), i => Assert.InRange(i.Id, 0, 1));
     }
 
     [Fact]
@@ -129,6 +140,21 @@ public class Game1Tests
         Play.Do("wait 13");
         Assert.Equal(home, vehicle.Parent.position);
         Assert.True(item == null);
+
+        // A second container dropped on the train as it leaves goes with it, and the train comes home.
+        StartGame1();
+        ItemType[] two = Items().Where(i => (i.Points1 + "," + i.Points2).Split(',').Contains("Zug")).Take(2).ToArray();
+        Transform train = Play.Get<DropLocation>("Zug").Parent;
+        home = train.position;
+        Carry(two[0], "Zug");
+        DriveTo(two[1].transform.position);
+        Play.Do("click LiftButton", "wait 1.5");
+        DriveTo(train.position + new Vector3(0, 0, -0.45f));
+        Play.Do("click DropButton", "wait 1");
+        Assert.Equal(train, two[1].transform.parent);
+        Play.Do("wait 25");
+        Assert.Equal(home, train.position);
+        Assert.True(two[0] == null && two[1] == null);
     }
 
     [Fact]

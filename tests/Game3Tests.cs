@@ -122,6 +122,17 @@ public class Game3Tests
         while (Bubble(true) != null && first.Contains(Bubble(true))) Place(Bubble(true));
         Play.Do("wait 1");
         Assert.Contains(Chat.CurrentDraggables, d => !first.Contains(d));
+
+        // Once the one wrong task is placed, three of the tasks left come next.
+        Play.Start();
+        Play.Do("click Game3Button", "wait 2");
+        CSVImporter.Instance.ItemList[0].AufgabenbereichKorrekt = "A,B,C,D,E,F";
+        CSVImporter.Instance.ItemList[0].AufgabenbereichFalsch = "G";
+        Play.Do("click Button 1", "wait 7");
+        first = Chat.CurrentDraggables.ToList();
+        Place(Bubble(false));
+        while (Bubble(true) != null && first.Contains(Bubble(true))) Place(Bubble(true));
+        Assert.Equal(3, Chat.CurrentDraggables.Count(d => !first.Contains(d)));
     }
 
     [Fact]
@@ -250,8 +261,11 @@ public class Game3Tests
             Play.Do("wait 2");
             Assert.False(Play.Shown("GameOverPrompt"));
             Assert.False(GlobalControl.Instance.Game3.GameFinished);
-            Play.Do("key B", "wait 2.5", "click ShowJobScreen", "wait 0.1");
+            Play.Do("key B", "wait 2.5");
+            string printed = Play.Do("click ShowJobScreen", "wait 0.1");
             Assert.True(Play.Shown("GameOverPrompt"));
+            // The stats are recorded once: eight statistics, each refused before a login.
+            Assert.Equal(8, printed.Split("must be logged in").Length - 1);
             Assert.True(GlobalControl.Instance.Game3.GameFinished);
             Assert.Equal("Gespielte Berufe: <b>1</b>", Play.Text("JobsPlayed"));
         }

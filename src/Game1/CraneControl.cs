@@ -78,7 +78,7 @@ namespace Game1
                 {
                     transform.localPosition += new Vector3(_joystickMovement.x / SpeedFactor, 0, _joystickMovement.z / SpeedFactor);
                     _moveTargetPos = transform.localPosition;
-                    MainBody.transform.localRotation = Quaternion.Euler(MainBody.transform.localRotation.x, _touchRotation + _joystickRotation.y, MainBody.transform.localRotation.z);
+                    MainBody.transform.localRotation = Quaternion.Euler(MainBody.transform.localRotation.eulerAngles.x, _touchRotation + _joystickRotation.y, MainBody.transform.localRotation.eulerAngles.z);
                     ClickViz.SetActive(false);
 
                     Vector3 moveDirection = transform.position - prevPos;
@@ -148,7 +148,7 @@ namespace Game1
         public void RotateOnTouch()
         {
             _touchRotation += RotationSpeed;
-            MainBody.transform.localRotation = Quaternion.Euler(MainBody.transform.localRotation.x, _joystickRotation.y + _touchRotation, MainBody.transform.localRotation.z);
+            MainBody.transform.localRotation = Quaternion.Euler(MainBody.transform.localRotation.eulerAngles.x, _joystickRotation.y + _touchRotation, MainBody.transform.localRotation.eulerAngles.z);
         }
 
         public void TryLift()
@@ -181,7 +181,7 @@ namespace Game1
 
         IEnumerator ExecuteDrop()
         {
-            if (CurrentItem != null)
+            if (CurrentItem != null && CanMove)
             {
                 CraneAnimator.Play("HeadPickup");
                 AManager<UIManager>.Instance.DisableDrop();

@@ -40,7 +40,7 @@ namespace Game1
 
         public void AddItem(GameObject item)
         {
-            StartCoroutine(FixLocation());
+            if (Items.Count == 0) StartCoroutine(FixLocation());
             Items.Add(item);
             RepresentationToSpawn = item.GetComponent<ItemType>().Representation;
         }

@@ -16,7 +16,7 @@ namespace Game1
 
         void Update()
         {
-            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(0))
+            if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(0))
             {
 
                 if (Input.GetMouseButtonDown(0))

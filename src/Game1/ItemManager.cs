@@ -57,7 +57,7 @@ namespace Game1
                 if(ItemPositions[i].activeInHierarchy)
                 {
                     _currentItem = Utilities.RandomInt(0, AManager<CSVImporter>.Instance.ItemList.Count);
-                    while(itemIds.Contains(_currentItem))
+                    while(itemIds.Contains(_currentItem) && itemIds.Count < AManager<CSVImporter>.Instance.ItemList.Count)
                     {
                         _currentItem = Utilities.RandomInt(0, AManager<CSVImporter>.Instance.ItemList.Count);
                     }

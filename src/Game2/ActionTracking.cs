@@ -80,7 +80,7 @@ namespace Game2
 				}
 			}
 
-			cameraRay = Camera.main.ScreenPointToRay(new Vector3((Screen.currentResolution.width/2), Screen.currentResolution.height/2, 0));
+			cameraRay = Camera.main.ScreenPointToRay(new Vector3((Screen.width/2), Screen.height/2, 0));
 			if (Physics.Raycast(cameraRay, out cameraHit, float.PositiveInfinity, cardlayer))
 			{
 				if (cameraHit.transform.tag.Equals("Card"))

@@ -134,7 +134,7 @@ namespace Game2
 					else
 					{
 						CurrentState = CardState.Wrong;
-						AManager<GameManager>.Instance.SetTaskState(CardStep, "Wrong");
+						AManager<GameManager>.Instance.SetTaskState(stepChain + 1, "Wrong");
 						AddWrongCard(stepChain);
 					}
 				}

@@ -173,7 +173,11 @@ namespace Game2
             CorrectCount++;
             CurrentPoints += amount;
             UIManager.Instance.AnimatePoints(true, amount);
-            if(CorrectCount == TaskSteps.Count) StartCoroutine(TriggerGameOver());
+            if(CorrectCount == TaskSteps.Count)
+            {
+                StartCoroutine(TriggerGameOver());
+                SetGameStarted(false);
+            }
         }
 
         public void SubtractPoints(int amount)

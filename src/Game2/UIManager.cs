@@ -188,6 +188,7 @@ namespace Game2
 
         public void GetPreviousStepDescription()
         {
+            if (_currentStep == -1) _currentStep = GameManager.Instance.TaskSteps.Count;
             if (_currentStep <= 0)
             {
                 _currentStep = GameManager.Instance.TaskSteps.Count;

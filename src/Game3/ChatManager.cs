@@ -454,7 +454,7 @@ namespace Game3
 						break;
 					}
 
-					if (Generated.Wrong == 0 && i == 2)
+					if (Generated.Wrong == 0 && i == 2 && WrongDraggables.Count > 0)
 					{
 						while (!WrongDraggables.Contains(WrongDraggables[rndWrong]))
 						{
@@ -466,7 +466,7 @@ namespace Game3
 						break;
 					}
 
-					if (rndCorrect > rndWrong)
+					if (rndCorrect > rndWrong || WrongDraggables.Count == 0)
 					{
 						while (!CorrectDraggables.Contains(CorrectDraggables[rndCorrect]))
 						{

@@ -39,6 +39,7 @@ namespace Game3
                 if (AManager<GlobalControl>.Instance.Game3.TimePlayed >= AManager<GlobalControl>.Instance.Game3.TimeLimit)
                 {
                     StartCoroutine(TriggerGameOver());
+                    HasStarted = false;
                 }
             }
 

@@ -113,8 +113,8 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>The device touches the world with taps and the UI with clicks, so a touch is
-        /// never over the UI.</summary>
-        public bool IsPointerOverGameObject(int pointerId)
+        /// never over the UI. The mouse is pointer -1, the default.</summary>
+        public bool IsPointerOverGameObject(int pointerId = -1)
         {
             return false;
         }
