@@ -118,7 +118,7 @@ public class AnalyticsManager : AManager<AnalyticsManager>
         // another account, and CreateAccount makes that account on first use.
         PlayFab.ClientModels.LoginWithAndroidDeviceIDRequest request = new PlayFab.ClientModels.LoginWithAndroidDeviceIDRequest()
         {
-            AndroidDeviceId = AManager<GlobalControl>.Instance.TeamName + " " +  SystemInfo.deviceUniqueIdentifier,
+            AndroidDeviceId = GlobalControl.Instance.TeamName + " " +  SystemInfo.deviceUniqueIdentifier,
             CreateAccount = true
         };
 
@@ -129,7 +129,7 @@ public class AnalyticsManager : AManager<AnalyticsManager>
     {
         PlayFab.ClientModels.UpdateUserTitleDisplayNameRequest request = new PlayFab.ClientModels.UpdateUserTitleDisplayNameRequest()
         {
-            DisplayName = AManager<GlobalControl>.Instance.TeamName
+            DisplayName = GlobalControl.Instance.TeamName
         };
 
         PlayFab.PlayFabClientAPI.UpdateUserTitleDisplayName(request, OnUserTitleDisplayNameRequest, OnPlayFabError);
@@ -137,23 +137,23 @@ public class AnalyticsManager : AManager<AnalyticsManager>
 
     void SetPlayerData()
     {
-        LogEvent("User Data", "SchulTyp", AManager<GlobalControl>.Instance.SchulTyp, 1);
-        LogEvent("User Data", "SchulStufe", AManager<GlobalControl>.Instance.SchulStufe, 1);
-        LogEvent("User Data", "Land", AManager<GlobalControl>.Instance.Land, 1);
+        LogEvent("User Data", "SchulTyp", GlobalControl.Instance.SchulTyp, 1);
+        LogEvent("User Data", "SchulStufe", GlobalControl.Instance.SchulStufe, 1);
+        LogEvent("User Data", "Land", GlobalControl.Instance.Land, 1);
     }
 
     void SetPlayerStats()
     {
-        LogEvent("Points", "PointsUpdated", "Total Points", AManager<GlobalControl>.Instance.TotalPoints);
-        LogEvent("Points", "PointsUpdated", "Game 1 Points", AManager<GlobalControl>.Instance.Game1.Points);
-        LogEvent("Points", "PointsUpdated", "Game 2 Points", AManager<GlobalControl>.Instance.Game2.Points);
-        LogEvent("Points", "PointsUpdated", "Game 3 Points", AManager<GlobalControl>.Instance.Game3.Points);
+        LogEvent("Points", "PointsUpdated", "Total Points", GlobalControl.Instance.TotalPoints);
+        LogEvent("Points", "PointsUpdated", "Game 1 Points", GlobalControl.Instance.Game1.Points);
+        LogEvent("Points", "PointsUpdated", "Game 2 Points", GlobalControl.Instance.Game2.Points);
+        LogEvent("Points", "PointsUpdated", "Game 3 Points", GlobalControl.Instance.Game3.Points);
 
         // LogEvent takes a whole number, so seconds are rounded, e.g. 12.6 becomes 13.
-        LogEvent("Time", "TimeUpdated", "Total Time", Mathf.RoundToInt(AManager<GlobalControl>.Instance.GlobalTime));
-        LogEvent("Time", "TimeUpdated", "Game 1 Time", Mathf.RoundToInt(AManager<GlobalControl>.Instance.Game1.TimePlayed));
-        LogEvent("Time", "TimeUpdated", "Game 2 Time", Mathf.RoundToInt(AManager<GlobalControl>.Instance.Game2.TimePlayed));
-        LogEvent("Time", "TimeUpdated", "Game 3 Time", Mathf.RoundToInt(AManager<GlobalControl>.Instance.Game3.TimePlayed));
+        LogEvent("Time", "TimeUpdated", "Total Time", Mathf.RoundToInt(GlobalControl.Instance.GlobalTime));
+        LogEvent("Time", "TimeUpdated", "Game 1 Time", Mathf.RoundToInt(GlobalControl.Instance.Game1.TimePlayed));
+        LogEvent("Time", "TimeUpdated", "Game 2 Time", Mathf.RoundToInt(GlobalControl.Instance.Game2.TimePlayed));
+        LogEvent("Time", "TimeUpdated", "Game 3 Time", Mathf.RoundToInt(GlobalControl.Instance.Game3.TimePlayed));
 
     }
 
@@ -168,7 +168,7 @@ public class AnalyticsManager : AManager<AnalyticsManager>
     {
         print("OnLeaderBoardRequest...");
 
-        AManager<LeaderboardManager>.Instance.UpdateLeaderboard(result);
+        LeaderboardManager.Instance.UpdateLeaderboard(result);
     }
 
     void OnReceivedStatistics(GetPlayerStatisticsResult result)

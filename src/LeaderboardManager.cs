@@ -15,7 +15,7 @@ public class LeaderboardManager : AManager<LeaderboardManager>
     private void Update()
     {
         // Refreshed every frame, so the score follows TotalPoints without an event.
-        CurrentScore.text = AManager<TextManager>.Instance.Language.CurrentPointsText + ": " + AManager<GlobalControl>.Instance.TotalPoints;
+        CurrentScore.text = TextManager.Instance.Language.CurrentPointsText + ": " + GlobalControl.Instance.TotalPoints;
     }
 
 	public void UpdateLeaderboard (GetLeaderboardResult result)

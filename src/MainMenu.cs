@@ -67,22 +67,22 @@ public class MainMenu : MonoBehaviour
 
     void OnNameInput(string val)
     {
-        AManager<GlobalControl>.Instance.TeamName = NameInput.text;
+        GlobalControl.Instance.TeamName = NameInput.text;
     }
 
     void OnSchultypInput(string val)
     {
-        AManager<GlobalControl>.Instance.SchulTyp = SchultypInput.text;
+        GlobalControl.Instance.SchulTyp = SchultypInput.text;
     }
 
     void OnSchulstufeInput(string val)
     {
-        AManager<GlobalControl>.Instance.SchulStufe = SchulstufeInput.text;
+        GlobalControl.Instance.SchulStufe = SchulstufeInput.text;
     }
 
     void OnLandInput(string val)
     {
-        AManager<GlobalControl>.Instance.Land = LandInput.text;
+        GlobalControl.Instance.Land = LandInput.text;
     }
 
     void OnDataInputReady()
@@ -90,13 +90,13 @@ public class MainMenu : MonoBehaviour
         PlayerData.OpenAnimation();
         // A name of zero or one character is replaced, e.g. "Unknown Team 1234". This must happen
         // before SetPlayer, because the login id and the display name use TeamName.
-        if (AManager<GlobalControl>.Instance.TeamName.Length <= 1)
+        if (GlobalControl.Instance.TeamName.Length <= 1)
         {
-            AManager<GlobalControl>.Instance.TeamName = "Unknown Team " + Utilities.RandomInt(1, 5000);
+            GlobalControl.Instance.TeamName = "Unknown Team " + Utilities.RandomInt(1, 5000);
         }
-        AManager<AnalyticsManager>.Instance.SetPlayer();
+        AnalyticsManager.Instance.SetPlayer();
         // True once the login is requested, whether or not it succeeds.
-        AManager<AnalyticsManager>.Instance.PlayfabStarted = true;
+        AnalyticsManager.Instance.PlayfabStarted = true;
     }
 
     public void ShowImpressum()
@@ -117,7 +117,7 @@ public class MainMenu : MonoBehaviour
     public void ShowLeaderboard()
     {
         Leaderboard.OpenAnimation();
-        AManager<AnalyticsManager>.Instance.GetStats();
+        AnalyticsManager.Instance.GetStats();
     }
     
 
@@ -170,30 +170,30 @@ public class MainMenu : MonoBehaviour
 
     public void NewGame()
     {
-        AManager<GlobalControl>.Instance.NewGame();
+        GlobalControl.Instance.NewGame();
         Game1Button.interactable = true;
         Game2Button.interactable = true;
         Game3Button.interactable = true;
-        AManager<AnalyticsManager>.Instance.PlayfabStarted = false;
+        AnalyticsManager.Instance.PlayfabStarted = false;
     }
 
     void CheckGameProgress()
     {
-        Game1Points.text = AManager<GlobalControl>.Instance.Game1.Points.ToString();
-        Game2Points.text = AManager<GlobalControl>.Instance.Game2.Points.ToString();
-        Game3Points.text = AManager<GlobalControl>.Instance.Game3.Points.ToString();
+        Game1Points.text = GlobalControl.Instance.Game1.Points.ToString();
+        Game2Points.text = GlobalControl.Instance.Game2.Points.ToString();
+        Game3Points.text = GlobalControl.Instance.Game3.Points.ToString();
 
-        Game1Time.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game1.TimePlayed);
-        Game2Time.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game2.TimePlayed);
-        Game3Time.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game3.TimePlayed);
+        Game1Time.text = Utilities.DisplayTime(GlobalControl.Instance.Game1.TimePlayed);
+        Game2Time.text = Utilities.DisplayTime(GlobalControl.Instance.Game2.TimePlayed);
+        Game3Time.text = Utilities.DisplayTime(GlobalControl.Instance.Game3.TimePlayed);
 
         // This runs every frame while all games are finished. Cancelling when nothing is scheduled
         // has no effect.
-        if (AManager<GlobalControl>.Instance.Game1.GameFinished &&
-            AManager<GlobalControl>.Instance.Game2.GameFinished &&
-            AManager<GlobalControl>.Instance.Game3.GameFinished)
+        if (GlobalControl.Instance.Game1.GameFinished &&
+            GlobalControl.Instance.Game2.GameFinished &&
+            GlobalControl.Instance.Game3.GameFinished)
         {
-            AManager<AnalyticsManager>.Instance.StopRecordingData();
+            AnalyticsManager.Instance.StopRecordingData();
             GameOverText.text =
                 "Gut geschafft, du hast alle Spiele erfolgreich beendet! Du kannst deine Punkte auf dem Leaderboard sehen";
         }
@@ -205,7 +205,7 @@ public class MainMenu : MonoBehaviour
 
         // A finished game cannot be started again. Its button comes back once GameFinished is
         // false again.
-        if (AManager<GlobalControl>.Instance.Game1.GameFinished)
+        if (GlobalControl.Instance.Game1.GameFinished)
         {
             Game1Button.interactable = false;
             Game1Disabled.SetActive(true);
@@ -215,7 +215,7 @@ public class MainMenu : MonoBehaviour
             Game1Button.interactable = true;
             Game1Disabled.SetActive(false);
         }
-        if (AManager<GlobalControl>.Instance.Game2.GameFinished)
+        if (GlobalControl.Instance.Game2.GameFinished)
         {
             Game2Button.interactable = false;
             Game2Disabled.SetActive(true);
@@ -225,7 +225,7 @@ public class MainMenu : MonoBehaviour
             Game2Button.interactable = true;
             Game2Disabled.SetActive(false);
         }
-        if (AManager<GlobalControl>.Instance.Game3.GameFinished)
+        if (GlobalControl.Instance.Game3.GameFinished)
         {
             Game3Button.interactable = false;
             Game3Disabled.SetActive(true);

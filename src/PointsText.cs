@@ -23,13 +23,13 @@ public class PointsText : MonoBehaviour {
         switch (game)
         {
             case Constants.GameType.Game1:
-                text.text = AManager<GlobalControl>.Instance.Game1.Points.ToString();
+                text.text = GlobalControl.Instance.Game1.Points.ToString();
                 break;
             case Constants.GameType.Game2:
-                text.text = AManager<GlobalControl>.Instance.Game2.Points.ToString();
+                text.text = GlobalControl.Instance.Game2.Points.ToString();
                 break;
             case Constants.GameType.Game3:
-                text.text = AManager<GlobalControl>.Instance.Game3.Points.ToString();
+                text.text = GlobalControl.Instance.Game3.Points.ToString();
                 break;
             default:
                 break;

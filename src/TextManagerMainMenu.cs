@@ -13,12 +13,12 @@ public class TextManagerMainMenu : TextManager
     /// </summary>
     private void Awake()
     {
-        if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
+        if (GlobalControl.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
         {
             ChooseEnglish();
         }
 
-        if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
+        if (GlobalControl.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
         {
             ChooseGerman();
         }

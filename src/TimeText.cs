@@ -20,13 +20,13 @@ public class TimeText : MonoBehaviour
         switch (game)
         {
             case Constants.GameType.Game1:
-                text.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game1.TimeLimit - AManager<GlobalControl>.Instance.Game1.TimePlayed);
+                text.text = Utilities.DisplayTime(GlobalControl.Instance.Game1.TimeLimit - GlobalControl.Instance.Game1.TimePlayed);
                 break;
             case Constants.GameType.Game2:
-                text.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game2.TimeLimit - AManager<GlobalControl>.Instance.Game2.TimePlayed);
+                text.text = Utilities.DisplayTime(GlobalControl.Instance.Game2.TimeLimit - GlobalControl.Instance.Game2.TimePlayed);
                 break;
             case Constants.GameType.Game3:
-                text.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game3.TimeLimit - AManager<GlobalControl>.Instance.Game3.TimePlayed);
+                text.text = Utilities.DisplayTime(GlobalControl.Instance.Game3.TimeLimit - GlobalControl.Instance.Game3.TimePlayed);
                 break;
             default:
                 break;

@@ -8,7 +8,7 @@ public class MenuTests
 {
     static GlobalControl Global
     {
-        get { return AManager<GlobalControl>.Instance; }
+        get { return GlobalControl.Instance; }
     }
 
     static PlayFabAccount Team(string name)

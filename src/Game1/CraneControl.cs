@@ -59,11 +59,11 @@ namespace Game1
 
         void FixedUpdate()
         {
-            if(AManager<GameManager>.Instance.HasStarted)
+            if(GameManager.Instance.HasStarted)
             {
                 _joystickMovement = new Vector3(CnInputManager.GetAxis("Horizontal"), 0, CnInputManager.GetAxis("Vertical")) ;
                 _joystickRotation += new Vector3(0, CnInputManager.GetAxis("Rotation"), 0);
-                TouchControl = AManager<UIManager>.Instance.ToggleTouch.isOn;
+                TouchControl = UIManager.Instance.ToggleTouch.isOn;
 
                 if (TouchControl && CanMove)
                 {
@@ -166,11 +166,11 @@ namespace Game1
             CraneAnimator.Play("HeadPickup");
             CurrentItem.GetComponent<ItemType>().SelectItem();
             PickupMarker.GetComponent<Renderer>().material = RedTransparent;
-            AManager<UIManager>.Instance.DisableLift();
+            UIManager.Instance.DisableLift();
             yield return new WaitForSeconds(0.7f);          
             CurrentItem.GetComponent<ItemMovement>().AnimatePickup(CraneHead, HeadHook);
             yield return new WaitForSeconds(0.7f);
-            AManager<UIManager>.Instance.EnableDrop();
+            UIManager.Instance.EnableDrop();
             CanMove = true;
         }
 
@@ -184,16 +184,16 @@ namespace Game1
             if (CurrentItem != null && CanMove)
             {
                 CraneAnimator.Play("HeadPickup");
-                AManager<UIManager>.Instance.DisableDrop();
+                UIManager.Instance.DisableDrop();
                 HideHeadViz();
-                AManager<UIManager>.Instance.CloseItemText();
+                UIManager.Instance.CloseItemText();
                 CanMove = false;
                 yield return new WaitForSeconds(0.7f);
                 CurrentItem.GetComponent<ItemMovement>().Drop();
                 HasItem = false;
                 CurrentItem = null;
                 yield return new WaitForSeconds(0.7f);
-                AManager<UIManager>.Instance.EnableLift();
+                UIManager.Instance.EnableLift();
                 CanMove = true;
             }
             

@@ -76,7 +76,7 @@ namespace Game1
             {
                 string tag = hit.transform.tag;
 
-                if (tag == "Crane" && AManager<UIManager>.Instance.ToggleTouch.isOn)
+                if (tag == "Crane" && UIManager.Instance.ToggleTouch.isOn)
                 {
                     CraneBehaviour.RotateOnTouch();
                 }
@@ -89,7 +89,7 @@ namespace Game1
             {
                 string tag = hit.transform.tag;
 
-                if (tag == "MovementPlane" && CraneBehaviour.CanMove && AManager<UIManager>.Instance.ToggleTouch.isOn)
+                if (tag == "MovementPlane" && CraneBehaviour.CanMove && UIManager.Instance.ToggleTouch.isOn)
                 {
                     CraneBehaviour.AddMovementLocation(hit.point);
                 }
@@ -106,7 +106,7 @@ namespace Game1
 
                 if (tag == "Crane")
                 {
-                    if (AManager<UIManager>.Instance.ToggleTouch.isOn)
+                    if (UIManager.Instance.ToggleTouch.isOn)
                     {
                         CraneBehaviour.RotateOnTouch();
 
@@ -118,8 +118,8 @@ namespace Game1
 
                 if (tag == "DropPoint")
                 {
-                    AManager<UIManager>.Instance.ShowVehicleText(hit.transform.name);
-                    if (CraneBehaviour.CurrentDropPoint != null && AManager<UIManager>.Instance.ToggleTouch.isOn)
+                    UIManager.Instance.ShowVehicleText(hit.transform.name);
+                    if (CraneBehaviour.CurrentDropPoint != null && UIManager.Instance.ToggleTouch.isOn)
                     {
                         CraneBehaviour.DropItem();
                     }

@@ -47,14 +47,14 @@ namespace Game1
         {
             if (HasStarted)
             {
-                AManager<GlobalControl>.Instance.Game1.TimePlayed += Time.deltaTime;
+                GlobalControl.Instance.Game1.TimePlayed += Time.deltaTime;
 
-                if (AManager<GlobalControl>.Instance.Game1.TimePlayed >= AManager<GlobalControl>.Instance.Game1.TimeLimit)
+                if (GlobalControl.Instance.Game1.TimePlayed >= GlobalControl.Instance.Game1.TimeLimit)
                 {
-                    AManager<GlobalControl>.Instance.Game1.GameFinished = true;
+                    GlobalControl.Instance.Game1.GameFinished = true;
                 }
 
-                if (AManager<GlobalControl>.Instance.Game1.ContainersPlaced == AManager<GlobalControl>.Instance.Game1.ContainerLimit)
+                if (GlobalControl.Instance.Game1.ContainersPlaced == GlobalControl.Instance.Game1.ContainerLimit)
                 {
                     StartCoroutine(TriggerGameOver());
                     SetGameStarted(false);
@@ -77,10 +77,10 @@ namespace Game1
         IEnumerator TriggerGameOver()
         {
             yield return new WaitForSeconds(1f);
-            AManager<GlobalControl>.Instance.UpdatePoints(Constants.GameType.Game1, CalculateBonus());
-            AManager<GlobalControl>.Instance.Game1.GameFinished = true;
-            AManager<AnalyticsManager>.Instance.RecordStats();
-            AManager<UIManager>.Instance.ShowGameOver(AManager<GlobalControl>.Instance.Game1.TimePlayed, AManager<GlobalControl>.Instance.Game1.Points, CalculateBonus(), _wrongContainers * AManager<GlobalControl>.Instance.Game1.PointsWrong, _possibleContainers * AManager<GlobalControl>.Instance.Game1.PointsPossible, _correctContainers * AManager<GlobalControl>.Instance.Game1.PointsCorrect);
+            GlobalControl.Instance.UpdatePoints(Constants.GameType.Game1, CalculateBonus());
+            GlobalControl.Instance.Game1.GameFinished = true;
+            AnalyticsManager.Instance.RecordStats();
+            UIManager.Instance.ShowGameOver(GlobalControl.Instance.Game1.TimePlayed, GlobalControl.Instance.Game1.Points, CalculateBonus(), _wrongContainers * GlobalControl.Instance.Game1.PointsWrong, _possibleContainers * GlobalControl.Instance.Game1.PointsPossible, _correctContainers * GlobalControl.Instance.Game1.PointsCorrect);
         }
 
         public void RestartApp()
@@ -97,24 +97,24 @@ namespace Game1
                     break;
                 case 1000:
                     _possibleContainers++;
-                    AManager<GlobalControl>.Instance.Game1.ContainersPlaced += 1;
+                    GlobalControl.Instance.Game1.ContainersPlaced += 1;
                     break;
                 case 2000:
                     _correctContainers++;
-                    AManager<GlobalControl>.Instance.Game1.ContainersPlaced += 1;
+                    GlobalControl.Instance.Game1.ContainersPlaced += 1;
                     break;
             }
 
-            AManager<GlobalControl>.Instance.UpdatePoints(Constants.GameType.Game1, points);
+            GlobalControl.Instance.UpdatePoints(Constants.GameType.Game1, points);
         }
 
         int CalculateBonus()
         {
-            float timeLeft = AManager<GlobalControl>.Instance.Game1.TimeLimit - AManager<GlobalControl>.Instance.Game1.TimePlayed;
+            float timeLeft = GlobalControl.Instance.Game1.TimeLimit - GlobalControl.Instance.Game1.TimePlayed;
 
             if (timeLeft < 0) timeLeft = 0;
 
-            return Mathf.RoundToInt(timeLeft / 60) * AManager<GlobalControl>.Instance.Game1.PointsBonusTime;
+            return Mathf.RoundToInt(timeLeft / 60) * GlobalControl.Instance.Game1.PointsBonusTime;
         }
     }
 

@@ -19,13 +19,13 @@ namespace Game1
 
         void LoadContainers()
         {
-            if (AManager<GlobalControl>.Instance.Game1.ContainerLimit > ItemPositions.Count)
+            if (GlobalControl.Instance.Game1.ContainerLimit > ItemPositions.Count)
             {
-                AManager<GlobalControl>.Instance.Game1.ContainerLimit = ItemPositions.Count;
+                GlobalControl.Instance.Game1.ContainerLimit = ItemPositions.Count;
                 Debug.LogError("More containers than available positions, amount automatically reset. Please check the container limit in Global Control!");
             }
 
-            int itemsLeft = AManager<GlobalControl>.Instance.Game1.ContainerLimit - AManager<GlobalControl>.Instance.Game1.ContainersPlaced;
+            int itemsLeft = GlobalControl.Instance.Game1.ContainerLimit - GlobalControl.Instance.Game1.ContainersPlaced;
           
             if (itemsLeft > 0 && itemsLeft <= ItemPositions.Count)
             {
@@ -56,10 +56,10 @@ namespace Game1
             {     
                 if(ItemPositions[i].activeInHierarchy)
                 {
-                    _currentItem = Utilities.RandomInt(0, AManager<CSVImporter>.Instance.ItemList.Count);
-                    while(itemIds.Contains(_currentItem) && itemIds.Count < AManager<CSVImporter>.Instance.ItemList.Count)
+                    _currentItem = Utilities.RandomInt(0, CSVImporter.Instance.ItemList.Count);
+                    while(itemIds.Contains(_currentItem) && itemIds.Count < CSVImporter.Instance.ItemList.Count)
                     {
-                        _currentItem = Utilities.RandomInt(0, AManager<CSVImporter>.Instance.ItemList.Count);
+                        _currentItem = Utilities.RandomInt(0, CSVImporter.Instance.ItemList.Count);
                     }
 
                     itemIds.Add(_currentItem);

@@ -29,7 +29,7 @@ namespace Game1
         
         public void InitItem (int itemId, GameObject starting) 
 		{
-			itemData = AManager<CSVImporter>.Instance.GetAt(itemId);
+			itemData = CSVImporter.Instance.GetAt(itemId);
 			startingAnchor = starting;
 			Id = itemId;
 
@@ -158,26 +158,26 @@ namespace Game1
             {
                 case 0:
 				    Result = itemData.points0_solution;
-                    AManager<UIManager>.Instance.ShowResultText(this, points, solution, AManager<global::TextManager>.Instance.Language.Points0_Text);
-                    AManager<GameManager>.Instance.CollectContainerData(0);
+                    UIManager.Instance.ShowResultText(this, points, solution, global::TextManager.Instance.Language.Points0_Text);
+                    GameManager.Instance.CollectContainerData(0);
                     break;
                 case 1000:
 				    Result = itemData.points1_solution;
-                    AManager<UIManager>.Instance.ShowResultText(this, points, solution, AManager<global::TextManager>.Instance.Language.Points1_Text);
-                    AManager<GameManager>.Instance.CollectContainerData(1000);
+                    UIManager.Instance.ShowResultText(this, points, solution, global::TextManager.Instance.Language.Points1_Text);
+                    GameManager.Instance.CollectContainerData(1000);
                     break;
                 case 2000:
 				    Result = itemData.points2_solution;
-                    AManager<UIManager>.Instance.ShowResultText(this, points, solution, AManager<global::TextManager>.Instance.Language.Points2_Text);
-                    AManager<GameManager>.Instance.CollectContainerData(2000); 
+                    UIManager.Instance.ShowResultText(this, points, solution, global::TextManager.Instance.Language.Points2_Text);
+                    GameManager.Instance.CollectContainerData(2000); 
                     break; 
             }   
         }
 
         public void SelectItem()
 		{
-            AManager<UIManager>.Instance.ShowItemText(this);
-            AManager<ItemManager>.Instance.DeselectAll();
+            UIManager.Instance.ShowItemText(this);
+            ItemManager.Instance.DeselectAll();
 			StopCoroutine("ShowSelection");
 			StartCoroutine("ShowSelection");
 		} 
@@ -201,7 +201,7 @@ namespace Game1
 		private IEnumerator DestroyItem(DropLocation location)
 		{
 			yield return new WaitForSeconds(1);
-			AManager<ItemManager>.Instance.Items.Remove(gameObject);
+			ItemManager.Instance.Items.Remove(gameObject);
 			location.Items.Remove(gameObject);
 			Destroy(gameObject);
 		}

@@ -15,10 +15,10 @@ namespace Game1
 		#region Init
 		void Awake () 
 		{
-			if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
+			if (GlobalControl.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
 				ChooseEnglish();
 
-			if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
+			if (GlobalControl.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
 				ChooseGerman();
 
 			UpdateLocalText();

@@ -58,13 +58,13 @@ namespace Game1
 
         public void ShowGameOver(float time, int points, int bonus, int wrongCont, int possCont, int correctCont)
         {
-            GameOverText.text = AManager<global::TextManager>.Instance.Language.Game1_GameOverText;
+            GameOverText.text = global::TextManager.Instance.Language.Game1_GameOverText;
             GameOverTime.text = Utilities.DisplayTime(time);
             GameOverPoints.text = points.ToString();
-            GameOverBonus.text = AManager<global::TextManager>.Instance.Language.Game1_OverBonus + ": <b>+" + bonus + "</b>";
-            PossibleContainers.text = AManager<global::TextManager>.Instance.Language.PossibleContainers + ": <b>+" + possCont + "</b>";
-            CorrectContainers.text = AManager<global::TextManager>.Instance.Language.CorrectContainers + ": <b>+" + correctCont + "</b>";
-            WrongContainers.text = AManager<global::TextManager>.Instance.Language.WrongContainers + ": <b>-" + wrongCont + "</b>";
+            GameOverBonus.text = global::TextManager.Instance.Language.Game1_OverBonus + ": <b>+" + bonus + "</b>";
+            PossibleContainers.text = global::TextManager.Instance.Language.PossibleContainers + ": <b>+" + possCont + "</b>";
+            CorrectContainers.text = global::TextManager.Instance.Language.CorrectContainers + ": <b>+" + correctCont + "</b>";
+            WrongContainers.text = global::TextManager.Instance.Language.WrongContainers + ": <b>-" + wrongCont + "</b>";
             GameOverPrompt.OpenAnimation();
         }
 
@@ -96,7 +96,7 @@ namespace Game1
         public void StartGame()
         {
 			IntroPanel.CloseAnimation();
-            AManager<GameManager>.Instance.SetGameStarted(true);
+            GameManager.Instance.SetGameStarted(true);
         }
 
         public void EnableLift()
@@ -121,8 +121,8 @@ namespace Game1
        
 		public void ShowLastItem()
 		{
-			if(AManager<GameManager>.Instance.Crane.GetComponent<CraneControl>().CurrentItem != null)
-			item = AManager<GameManager>.Instance.Crane.GetComponent<CraneControl>().CurrentItem.GetComponent<ItemType>();
+			if(GameManager.Instance.Crane.GetComponent<CraneControl>().CurrentItem != null)
+			item = GameManager.Instance.Crane.GetComponent<CraneControl>().CurrentItem.GetComponent<ItemType>();
 
 			StopCoroutine("AnimateItemText");
 			StartCoroutine("AnimateItemText");
@@ -245,24 +245,24 @@ namespace Game1
 			{
 				case "LKW":
 					VehicleIcon.sprite = TruckSprite;
-					VehicleDescription.text = AManager<global::TextManager>.Instance.Language.Road_Description;
-					VehiclePluses.text = AManager<global::TextManager>.Instance.GetList (AManager<global::TextManager>.Instance.Language.Road_Pluses, "plus");
-					VehicleMinuses.text = AManager<global::TextManager>.Instance.GetList (AManager<global::TextManager>.Instance.Language.Road_Minuses, "minus");
-					VehicleTitle.text = AManager<global::TextManager>.Instance.Language.Road;
+					VehicleDescription.text = global::TextManager.Instance.Language.Road_Description;
+					VehiclePluses.text = global::TextManager.Instance.GetList (global::TextManager.Instance.Language.Road_Pluses, "plus");
+					VehicleMinuses.text = global::TextManager.Instance.GetList (global::TextManager.Instance.Language.Road_Minuses, "minus");
+					VehicleTitle.text = global::TextManager.Instance.Language.Road;
 					break;
 				case "Schiff":
 					VehicleIcon.sprite = ShipSprite;
-					VehicleDescription.text = AManager<global::TextManager>.Instance.Language.Waterway_Description;
-					VehiclePluses.text = AManager<global::TextManager>.Instance.GetList (AManager<global::TextManager>.Instance.Language.Waterway_Pluses, "plus");
-					VehicleMinuses.text = AManager<global::TextManager>.Instance.GetList (AManager<global::TextManager>.Instance.Language.Waterway_Minuses, "minus");
-					VehicleTitle.text = AManager<global::TextManager>.Instance.Language.Waterway;
+					VehicleDescription.text = global::TextManager.Instance.Language.Waterway_Description;
+					VehiclePluses.text = global::TextManager.Instance.GetList (global::TextManager.Instance.Language.Waterway_Pluses, "plus");
+					VehicleMinuses.text = global::TextManager.Instance.GetList (global::TextManager.Instance.Language.Waterway_Minuses, "minus");
+					VehicleTitle.text = global::TextManager.Instance.Language.Waterway;
 					break;
 				case "Zug":
 					VehicleIcon.sprite = TrainSprite;
-					VehicleDescription.text = AManager<global::TextManager>.Instance.Language.Rail_Description;
-					VehiclePluses.text = AManager<global::TextManager>.Instance.GetList (AManager<global::TextManager>.Instance.Language.Rail_Pluses, "plus");
-					VehicleMinuses.text = AManager<global::TextManager>.Instance.GetList (AManager<global::TextManager>.Instance.Language.Rail_Minuses, "minus");
-					VehicleTitle.text = AManager<global::TextManager>.Instance.Language.Rail;
+					VehicleDescription.text = global::TextManager.Instance.Language.Rail_Description;
+					VehiclePluses.text = global::TextManager.Instance.GetList (global::TextManager.Instance.Language.Rail_Pluses, "plus");
+					VehicleMinuses.text = global::TextManager.Instance.GetList (global::TextManager.Instance.Language.Rail_Minuses, "minus");
+					VehicleTitle.text = global::TextManager.Instance.Language.Rail;
 					break;
 			}
 
@@ -297,14 +297,14 @@ namespace Game1
 
 		public void MainMenu()
 		{
-			AManager<GameManager>.Instance.SetGameStarted(false);
+			GameManager.Instance.SetGameStarted(false);
             SceneManager.LoadScene(0);
 			CloseMenuPrompt();
 		}
 
 		public void NextGame()
 		{
-            if(!AManager<GlobalControl>.Instance.Game2.GameFinished)
+            if(!GlobalControl.Instance.Game2.GameFinished)
 			    SceneManager.LoadScene(2);
 		}
     }

@@ -86,7 +86,7 @@ namespace Game2
 				if (cameraHit.transform.tag.Equals("Card"))
 				{
                     if (cameraHit.transform.GetComponent<Card>().CardType.Equals(Constants.CardType.ProductionFacility) &&
-						AManager<GameManager>.Instance.HasStarted)
+						GameManager.Instance.HasStarted)
 						cameraHit.transform.GetComponent<Card>().SetFirstCard();
 				}
 			}

@@ -23,10 +23,10 @@ namespace Game2
 
 		private void LoadLanguageAsset()
 		{
-			if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals (Constants.LanguageType.English))
+			if (GlobalControl.Instance.CurrentLanguageType.Equals (Constants.LanguageType.English))
 				CSVText = EnglishTexts.text;
 
-			if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals (Constants.LanguageType.German))
+			if (GlobalControl.Instance.CurrentLanguageType.Equals (Constants.LanguageType.German))
 				CSVText = GermanTexts.text;
 		}
 		

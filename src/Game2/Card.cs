@@ -43,15 +43,15 @@ namespace Game2
 		#region Main Methods
 		void Start () 
 		{
-			_defaultMat = AManager<GameManager>.Instance.Materials[0];
-			_correctMat = AManager<GameManager>.Instance.Materials[1];
-			_collidingMat = AManager<GameManager>.Instance.Materials[2];
-			_wrongMat = AManager<GameManager>.Instance.Materials[3];
+			_defaultMat = GameManager.Instance.Materials[0];
+			_correctMat = GameManager.Instance.Materials[1];
+			_collidingMat = GameManager.Instance.Materials[2];
+			_wrongMat = GameManager.Instance.Materials[3];
 				
 			CurrentState = CardState.Default;
 
 			CardStep = 100;
-			CardName = AManager<global::TextManager>.Instance.GetName(CardType);
+			CardName = global::TextManager.Instance.GetName(CardType);
 			Title.text = CardName;
 		
 			GameEventManager.StartListening("ResetChain", ResetCard);
@@ -60,12 +60,12 @@ namespace Game2
 		public void SetFirstCard()
 		{
 			if(CardType.Equals(Constants.CardType.ProductionFacility) &&
-			   !CardPlaced && AManager<GameManager>.Instance.CorrectCount.Equals(0))
+			   !CardPlaced && GameManager.Instance.CorrectCount.Equals(0))
 			{
 				CardStep = 0;
 				CurrentState = CardState.Correct;
-				AManager<GameManager>.Instance.SetTaskState(CardStep, "Correct");
-				AManager<GameManager>.Instance.Cards[CardStep] = this;
+				GameManager.Instance.SetTaskState(CardStep, "Correct");
+				GameManager.Instance.Cards[CardStep] = this;
 				SetCorrect();
 				
 				CardPlaced = true;
@@ -119,7 +119,7 @@ namespace Game2
 				if (stepChain < CardStep && stepChain != 100 && !CardPlaced &&
 					!card.StepFinished)
 				{
-					if (AManager<GameManager>.Instance.CheckStep(stepChain + 1, CardName))
+					if (GameManager.Instance.CheckStep(stepChain + 1, CardName))
 					{
 						CurrentState = CardState.Correct;
 
@@ -127,14 +127,14 @@ namespace Game2
 						card.StepFinished = true;
 
 						CardStep = stepChain+1;
-						AManager<GameManager>.Instance.Cards[CardStep] = this;
-						AManager<GameManager>.Instance.SetTaskState(CardStep, "Correct");
+						GameManager.Instance.Cards[CardStep] = this;
+						GameManager.Instance.SetTaskState(CardStep, "Correct");
 						SetCorrect();
 					}
 					else
 					{
 						CurrentState = CardState.Wrong;
-						AManager<GameManager>.Instance.SetTaskState(stepChain + 1, "Wrong");
+						GameManager.Instance.SetTaskState(stepChain + 1, "Wrong");
 						AddWrongCard(stepChain);
 					}
 				}
@@ -151,7 +151,7 @@ namespace Game2
             if (other.transform.tag.Equals("Card") && !CardPlaced)
             {
 				CurrentState = CardState.Default;
-                AManager<GameManager>.Instance.SetTaskState(CardStep, "Default");
+                GameManager.Instance.SetTaskState(CardStep, "Default");
             }
         }
 
@@ -160,7 +160,7 @@ namespace Game2
 			if (_correctCall == 0 && !WrongCards.Contains(step))
 			{
                 WrongCards.Add(step);
-				AManager<GameManager>.Instance.SubtractPoints(AManager<GlobalControl>.Instance.Game2.PointsWrong);
+				GameManager.Instance.SubtractPoints(GlobalControl.Instance.Game2.PointsWrong);
             }
 		}
 
@@ -169,7 +169,7 @@ namespace Game2
 			if (_correctCall == 0)
 			{
 			    _correctCall++;
-                AManager<GameManager>.Instance.AddPoints(AManager<GlobalControl>.Instance.Game2.PointsCorrect);
+                GameManager.Instance.AddPoints(GlobalControl.Instance.Game2.PointsCorrect);
             }
         }
 

@@ -84,7 +84,7 @@ namespace Game3
             {
                 if (CanDrop)
                 {
-                    AManager<ChatManager>.Instance.StartCoroutine(AManager<ChatManager>.Instance.AddDraggable(this.gameObject));
+                    ChatManager.Instance.StartCoroutine(ChatManager.Instance.AddDraggable(this.gameObject));
                     SetPlaced();
                 }
                 else

@@ -34,9 +34,9 @@ namespace Game3
 
             if (HasStarted)
             {
-                AManager<GlobalControl>.Instance.Game3.TimePlayed += Time.deltaTime;
-                AManager<UIManager>.Instance.TimeText.text = Utilities.DisplayTime(AManager<GlobalControl>.Instance.Game3.TimeLimit - AManager<GlobalControl>.Instance.Game3.TimePlayed);
-                if (AManager<GlobalControl>.Instance.Game3.TimePlayed >= AManager<GlobalControl>.Instance.Game3.TimeLimit)
+                GlobalControl.Instance.Game3.TimePlayed += Time.deltaTime;
+                UIManager.Instance.TimeText.text = Utilities.DisplayTime(GlobalControl.Instance.Game3.TimeLimit - GlobalControl.Instance.Game3.TimePlayed);
+                if (GlobalControl.Instance.Game3.TimePlayed >= GlobalControl.Instance.Game3.TimeLimit)
                 {
                     StartCoroutine(TriggerGameOver());
                     HasStarted = false;
@@ -51,13 +51,13 @@ namespace Game3
 
         private IEnumerator TriggerGameOver()
         {
-            yield return new WaitUntil(AManager<UIManager>.Instance.JobChoosingScreen.IsObjectOpened);
+            yield return new WaitUntil(UIManager.Instance.JobChoosingScreen.IsObjectOpened);
             HasStarted = false;
-            AManager<GlobalControl>.Instance.Game3.Points = TotalPoints;
-            AManager<GlobalControl>.Instance.Game3.GameFinished = true;
-            AManager<AnalyticsManager>.Instance.RecordStats();
+            GlobalControl.Instance.Game3.Points = TotalPoints;
+            GlobalControl.Instance.Game3.GameFinished = true;
+            AnalyticsManager.Instance.RecordStats();
 
-            AManager<UIManager>.Instance.ShowGameOver(AManager<GlobalControl>.Instance.Game3.TimeLimit - AManager<GlobalControl>.Instance.Game3.TimePlayed,
+            UIManager.Instance.ShowGameOver(GlobalControl.Instance.Game3.TimeLimit - GlobalControl.Instance.Game3.TimePlayed,
                 TotalPoints,
                 CalculateBonus(),
                 _jobsPlayed,
@@ -67,11 +67,11 @@ namespace Game3
 
         public void FinishJob()
         {
-            AManager<UIManager>.Instance.CurrentJob.SetFinished(TotalPoints-PreviousPoints);
+            UIManager.Instance.CurrentJob.SetFinished(TotalPoints-PreviousPoints);
             PreviousPoints = TotalPoints;
             HasStarted = false;
             _jobsPlayed++;
-            if (_jobsPlayed == AManager<UIManager>.Instance.Jobs.Count)
+            if (_jobsPlayed == UIManager.Instance.Jobs.Count)
             {
                 StartCoroutine(TriggerGameOver());
             }
@@ -79,9 +79,9 @@ namespace Game3
 
         private int CalculateBonus()
         {
-            return Mathf.RoundToInt((AManager<GlobalControl>.Instance.Game3.TimeLimit -
-                             AManager<GlobalControl>.Instance.Game3.TimePlayed)/60)
-                   * AManager<GlobalControl>.Instance.Game3.PointsBonusTime;
+            return Mathf.RoundToInt((GlobalControl.Instance.Game3.TimeLimit -
+                             GlobalControl.Instance.Game3.TimePlayed)/60)
+                   * GlobalControl.Instance.Game3.PointsBonusTime;
         }
 
     }

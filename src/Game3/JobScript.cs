@@ -19,10 +19,10 @@ namespace Game3
         {
             JobId = id;
 
-            string[] myStrings = AManager<CSVImporter>.Instance.ItemList[JobId].Titel.Split(',');
+            string[] myStrings = CSVImporter.Instance.ItemList[JobId].Titel.Split(',');
             JobTitle.text = myStrings[0] + "\n" + myStrings[1];
 
-            JobImage.sprite = AManager<UIManager>.Instance.AvatarImages[JobId];
+            JobImage.sprite = UIManager.Instance.AvatarImages[JobId];
             transform.DOScale(new Vector3(1, 1, 1), 2f);
         }
 
@@ -40,7 +40,7 @@ namespace Game3
             AlreadyPlayed.SetActive(false);
             Button.onClick.AddListener(() =>
             {
-                AManager<UIManager>.Instance.ChooseJob();
+                UIManager.Instance.ChooseJob();
             });
         }
 

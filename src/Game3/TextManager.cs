@@ -9,12 +9,12 @@ namespace Game3
         public TextMeshProUGUI TheWayToThisProfession;
         private void Awake()
         {
-            if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
+            if (GlobalControl.Instance.CurrentLanguageType.Equals(Constants.LanguageType.English))
             {
                 ChooseEnglish();
             }
 
-            if (AManager<GlobalControl>.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
+            if (GlobalControl.Instance.CurrentLanguageType.Equals(Constants.LanguageType.German))
             {
                 ChooseGerman();
             }

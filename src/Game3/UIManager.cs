@@ -64,25 +64,25 @@ namespace Game3
         void Update()
         {
 
-            PointsText.text = (AManager<GameManager>.Instance.TotalPoints - AManager<GameManager>.Instance.PreviousPoints).ToString();
+            PointsText.text = (GameManager.Instance.TotalPoints - GameManager.Instance.PreviousPoints).ToString();
 
-            switch (AManager<ChatManager>.Instance.CurrentState)
+            switch (ChatManager.Instance.CurrentState)
             {
                 case ChatManager.ChatState.Intro:
-                    InfoText.text = AManager<global::TextManager>.Instance.Language.Game3_ShortInformationText;
-                    InfoTitle.text = AManager<global::TextManager>.Instance.Language.Game3_ShortInformation;
+                    InfoText.text = global::TextManager.Instance.Language.Game3_ShortInformationText;
+                    InfoTitle.text = global::TextManager.Instance.Language.Game3_ShortInformation;
                     break;
                 case ChatManager.ChatState.Aufgaben:
                     InfoText.text = AufgabenString;
-                    InfoTitle.text = AManager<global::TextManager>.Instance.Language.Game3_Tasks;
+                    InfoTitle.text = global::TextManager.Instance.Language.Game3_Tasks;
                     break;
                 case ChatManager.ChatState.Eigenschaften:
                     InfoText.text = EigenschaftenString;
-                    InfoTitle.text = AManager<global::TextManager>.Instance.Language.Game3_Qualities;
+                    InfoTitle.text = global::TextManager.Instance.Language.Game3_Qualities;
                     break;
                 case ChatManager.ChatState.Result:
-                    InfoText.text = AManager<global::TextManager>.Instance.Language.Game3_YourFutureProfessionText;
-                    InfoTitle.text = AManager<global::TextManager>.Instance.Language.Game3_YourFutureProfession;
+                    InfoText.text = global::TextManager.Instance.Language.Game3_YourFutureProfessionText;
+                    InfoTitle.text = global::TextManager.Instance.Language.Game3_YourFutureProfession;
                     break;
                 default:
                     break;
@@ -99,7 +99,7 @@ namespace Game3
 
         public IEnumerator FinishJob()
         {
-            AManager<GameManager>.Instance.FinishJob();
+            GameManager.Instance.FinishJob();
             yield return new WaitForSeconds(2f);
             AusbildungDisplay.OpenAnimation();
         }
@@ -113,19 +113,19 @@ namespace Game3
 
         public void ShowGameOver(float time, int points, int bonus, int jobsPlayed, int correct, int wrong)
         {
-            GameOverText.text = AManager<global::TextManager>.Instance.Language.Game3_GameOverText;
+            GameOverText.text = global::TextManager.Instance.Language.Game3_GameOverText;
             GameOverTime.text = Utilities.DisplayTime(time);
             GameOverPoints.text = points.ToString();
-            TimeBonus.text = AManager<global::TextManager>.Instance.Language.Game3_TimeBonusText + ": " + "<b>"+"+" + bonus+"</b>";
-            JobsPlayed.text = AManager<global::TextManager>.Instance.Language.Game3_JobsPlayedText + ": " + "<b>" + jobsPlayed+"</b>";
-            CorrectPlaced.text = AManager<global::TextManager>.Instance.Language.Game3_CorrectPlacedText + ": " + "<b>" + correct+"</b>";
-            WrongPlaced.text = AManager<global::TextManager>.Instance.Language.Game3_WrongPlacedText + ": " + "<b>" + wrong+"</b>";
+            TimeBonus.text = global::TextManager.Instance.Language.Game3_TimeBonusText + ": " + "<b>"+"+" + bonus+"</b>";
+            JobsPlayed.text = global::TextManager.Instance.Language.Game3_JobsPlayedText + ": " + "<b>" + jobsPlayed+"</b>";
+            CorrectPlaced.text = global::TextManager.Instance.Language.Game3_CorrectPlacedText + ": " + "<b>" + correct+"</b>";
+            WrongPlaced.text = global::TextManager.Instance.Language.Game3_WrongPlacedText + ": " + "<b>" + wrong+"</b>";
             GameOverPrompt.OpenAnimation();
         }
 
         public void ShowJobScreen()
         {
-            AManager<GameManager>.Instance.HasStarted = false;
+            GameManager.Instance.HasStarted = false;
             JobChoosingScreen.OpenAnimation();
             if (ChatView.IsObjectOpened())
             {
@@ -147,7 +147,7 @@ namespace Game3
             }
 
             CloseMenuPrompt();
-            AManager<ChatManager>.Instance.ResetChat();
+            ChatManager.Instance.ResetChat();
 
             ResetUi();
         }
@@ -162,7 +162,7 @@ namespace Game3
         public void NextGame()
         {
 
-            if (!AManager<GlobalControl>.Instance.Game1.GameFinished)
+            if (!GlobalControl.Instance.Game1.GameFinished)
             {
                 SceneManager.LoadScene(1);
             }
@@ -178,7 +178,7 @@ namespace Game3
         private void LoadJobScreen()
         {
             JobChoosingScreen.OpenAnimation();
-            for (int i = 0; i < AManager<CSVImporter>.Instance.ItemList.Count; i++)
+            for (int i = 0; i < CSVImporter.Instance.ItemList.Count; i++)
             {
                 var job = Instantiate(JobPrefab);
                 job.transform.parent = JobChoosingScreen.transform;
@@ -196,7 +196,7 @@ namespace Game3
         public void ChooseJob()
         {
             CurrentJob = EventSystem.current.currentSelectedGameObject.GetComponentInParent<JobScript>();
-            AManager<ChatManager>.Instance.ChooseJob(CurrentJob.JobId);
+            ChatManager.Instance.ChooseJob(CurrentJob.JobId);
             CurrentJob.Button.interactable = false;
             StartCoroutine(StopClicks());
             JobChoosingScreen.CloseAnimation();
@@ -204,7 +204,7 @@ namespace Game3
             ChatView.OpenAnimation();
             InfoDisplay.OpenAnimation();
             PointTextDisplay.OpenAnimation();
-            AManager<GameManager>.Instance.HasStarted = true;
+            GameManager.Instance.HasStarted = true;
         }
 
         public void ShowMenuPrompt()

@@ -75,7 +75,7 @@ namespace Vuforia
                 component.enabled = true;
             }
 
-            AManager<Game1.GameManager>.Instance.TrackingLost = false;
+            Game1.GameManager.Instance.TrackingLost = false;
 
             Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " found");
         }
@@ -86,7 +86,7 @@ namespace Vuforia
             Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);
             Collider[] colliderComponents = GetComponentsInChildren<Collider>(true);
 
-            AManager<Game1.GameManager>.Instance.TrackingLost = true;
+            Game1.GameManager.Instance.TrackingLost = true;
 
             Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " lost");
         }
