@@ -80,13 +80,13 @@ namespace Game1
         public bool CheckIfCorrect(string type)
         {
             splitString = Points0.Split(',');
-            bool falsy = false;
+            bool isCorrect = false;
 
             for (int i = 0; i < splitString.Length; i++)
             {
                 if (splitString[i].Equals(type))
                 {
-                    falsy = false;
+                    isCorrect = false;
                 }
             }
 
@@ -95,7 +95,7 @@ namespace Game1
             {
                 if (splitString[i].Equals(type))
                 {
-                    falsy = true;
+                    isCorrect = true;
                 }
             }
 
@@ -104,11 +104,11 @@ namespace Game1
             {
                 if (splitString[i].Equals(type))
                 {
-                    falsy = true;
+                    isCorrect = true;
                 }
             }
 
-            return falsy;
+            return isCorrect;
         }
 
         public void DropOff(string type)

@@ -53,18 +53,18 @@ namespace Game2
 			
 			for (int i = 1; i < csvRows.Length; i++) 
 			{
-				Item temp = new Item();
+				Item item = new Item();
 				
-				temp.Difficulty = csvRows[i][0];
-				temp.Description = csvRows[i][1];
-				temp.Solution = csvRows[i][2];
+				item.Difficulty = csvRows[i][0];
+				item.Description = csvRows[i][1];
+				item.Solution = csvRows[i][2];
 
 				for (int j = 3; j < 17; j++) 
 				{
-					temp.Steps.Add(csvRows[i][j]);
+					item.Steps.Add(csvRows[i][j]);
 				}
 				
-				ItemList.Add(temp);
+				ItemList.Add(item);
 			}
 
 			isLoaded = true;

@@ -223,9 +223,9 @@ namespace Game2
 
         public void AnimatePoints(bool result, int amount)
         {
-            GameObject result2 = Instantiate(ResultObject);
-            result2.SetActive(true);
-            result2.GetComponent<ResultAnimation>().Init(result, amount);
+            GameObject newResult = Instantiate(ResultObject);
+            newResult.SetActive(true);
+            newResult.GetComponent<ResultAnimation>().Init(result, amount);
         }
 
         public void SetLastStep(string name, string number)

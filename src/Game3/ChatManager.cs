@@ -170,8 +170,8 @@ namespace Game3
 			}
 			if (type == Draggable.BubbleType.AufgabeKorrekt || type == Draggable.BubbleType.EigenschaftKorrekt)
 			{
-				int a = Utilities.RandomInt(0, 10);
-				if (a <= 5)
+				int roll = Utilities.RandomInt(0, 10);
+				if (roll <= 5)
 				{
 					StartCoroutine(WordReply(type, text));
 				}
@@ -182,8 +182,8 @@ namespace Game3
 			}
 			if (type == Draggable.BubbleType.AufgabeFalsch || type == Draggable.BubbleType.EigenschaftFalsch)
 			{
-				int a = Utilities.RandomInt(0, 10);
-				if (a <= 4)
+				int roll = Utilities.RandomInt(0, 10);
+				if (roll <= 4)
 				{
 					StartCoroutine(EmojiReply(type, text));
 				}
@@ -750,10 +750,10 @@ namespace Game3
 		}
 		void ChangeChatSize(RectTransform currentTransform)
 		{
-			float a = ChatParent.GetComponent<RectTransform>().sizeDelta.y + PrevChatBubble.sizeDelta.y + currentTransform.sizeDelta.y + DraggablePos.Threshold * 2;
-			float b = ChatParent.GetComponent<RectTransform>().anchoredPosition3D.y + PrevChatBubble.sizeDelta.y + currentTransform.sizeDelta.y + DraggablePos.Threshold * 2;
-			ChatParent.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, b, 0f);
-			ChatParent.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, a);
+			float newHeight = ChatParent.GetComponent<RectTransform>().sizeDelta.y + PrevChatBubble.sizeDelta.y + currentTransform.sizeDelta.y + DraggablePos.Threshold * 2;
+			float newY = ChatParent.GetComponent<RectTransform>().anchoredPosition3D.y + PrevChatBubble.sizeDelta.y + currentTransform.sizeDelta.y + DraggablePos.Threshold * 2;
+			ChatParent.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, newY, 0f);
+			ChatParent.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, newHeight);
 			PrevChatBubble = currentTransform;
 		}
 		// Update is called once per frame

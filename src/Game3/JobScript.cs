@@ -19,8 +19,8 @@ namespace Game3
         {
             JobId = id;
 
-            string[] myStrings = CSVImporter.Instance.ItemList[JobId].Titel.Split(',');
-            JobTitle.text = myStrings[0] + "\n" + myStrings[1];
+            string[] titleLines = CSVImporter.Instance.ItemList[JobId].Titel.Split(',');
+            JobTitle.text = titleLines[0] + "\n" + titleLines[1];
 
             JobImage.sprite = UIManager.Instance.AvatarImages[JobId];
             transform.DOScale(new Vector3(1, 1, 1), 2f);
