@@ -1,5 +1,4 @@
 using CnControls;
-using Game1;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

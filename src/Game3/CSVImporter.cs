@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using System.Security.Cryptography;
 using System;
 using System.Linq;
-using Game3;
 
 namespace Game3
 {
